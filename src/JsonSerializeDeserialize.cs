@@ -28,17 +28,24 @@ namespace DataShared
             {
                 tempFolder = Path.GetTempPath();
             }
-            var tempFile = Path.Combine(tempFolder, @"scheme.json");
+            var tempFile = Path.Combine(tempFolder, @"scheme" + Guid.NewGuid() + ".json");
             if (File.Exists(tempFile))
             {
                 File.Delete(tempFile);
             }
             File.WriteAllText(tempFile, stText);
 
-            var data = Deserialize<T>(tempFile);
-            if (File.Exists(tempFile))
+            T data;
+            try
             {
-                File.Delete(tempFile);
+                data = Deserialize<T>(tempFile);
+            }
+            finally
+            {
+                if (File.Exists(tempFile))
+                {
+                    File.Delete(tempFile);
+                }
             }
             return data; 
         }
@@ -48,7 +55,7 @@ namespace DataShared
             {
                 return;
             }
-            string stFolderPath = Path.GetDirectoryName(stFilePath);
+            string stFolderPath = Path.GetDirectoryName(Path.GetFullPath(stFilePath));
             if (!Directory.Exists(stFolderPath))
                 Directory.CreateDirectory(stFolderPath);
             if (File.Exists(stFilePath))
@@ -81,22 +88,25 @@ namespace DataShared
                 UnicodeEncoding UE = new UnicodeEncoding();
                 byte[] key = UE.GetBytes(passCode);
 
-                FileStream fsOutput = new FileStream(outputFile, FileMode.Create);
-                RijndaelManaged RMCrypto = new RijndaelManaged();
-
-                CryptoStream cs = new CryptoStream(fsOutput,
-                   RMCrypto.CreateEncryptor(key, key),
-                   CryptoStreamMode.Write);
-
-                FileStream fsInput = new FileStream(inputFile, FileMode.Open);
-                int data;
-                while ((data = fsInput.ReadByte()) != -1)
+                using (FileStream fsOutput = new FileStream(outputFile, FileMode.Create))
                 {
-                    cs.WriteByte((byte)data);
+                    RijndaelManaged RMCrypto = new RijndaelManaged();
+
+                    using (CryptoStream cs = new CryptoStream(fsOutput,
+                       RMCrypto.CreateEncryptor(key, key),
+                       CryptoStreamMode.Write))
+                    using (FileStream fsInput = new FileStream(inputFile, FileMode.Open))
+                    {
+                        int data;
+                        while ((data = fsInput.ReadByte()) != -1)
+                        {
+                            cs.WriteByte((byte)data);
+                        }
+                        fsInput.Close();
+                        cs.Close();
+                        fsOutput.Close();
+                    }
                 }
-                fsInput.Close();
-                cs.Close();
-                fsOutput.Close();
             }
             catch (Exception ex)
             {
@@ -113,23 +123,26 @@ namespace DataShared
                 UnicodeEncoding UE = new UnicodeEncoding();
                 byte[] key = UE.GetBytes(passCode);
 
-                FileStream fsInput = new FileStream(inputFile, FileMode.Open);
-                RijndaelManaged RMCrypto = new RijndaelManaged();
-
-                CryptoStream cs = new CryptoStream(fsInput,
-                   RMCrypto.CreateDecryptor(key, key),
-                   CryptoStreamMode.Read);
-
-                FileStream fsOutput = new FileStream(outputFile, FileMode.Create);
-                int data;
-                while ((data = cs.ReadByte()) != -1)
+                using (FileStream fsInput = new FileStream(inputFile, FileMode.Open))
                 {
-                    fsOutput.WriteByte((byte)data);
-                }
+                    RijndaelManaged RMCrypto = new RijndaelManaged();
 
-                fsOutput.Close();
-                cs.Close();
-                fsInput.Close();
+                    using (CryptoStream cs = new CryptoStream(fsInput,
+                       RMCrypto.CreateDecryptor(key, key),
+                       CryptoStreamMode.Read))
+                    using (FileStream fsOutput = new FileStream(outputFile, FileMode.Create))
+                    {
+                        int data;
+                        while ((data = cs.ReadByte()) != -1)
+                        {
+                            fsOutput.WriteByte((byte)data);
+                        }
+
+                        fsOutput.Close();
+                        cs.Close();
+                        fsInput.Close();
+                    }
+                }
             }
             catch (Exception ex)
             {

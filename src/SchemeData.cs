@@ -118,7 +118,14 @@ namespace DataShared
                             trimmedList.Add(myItem.Trim());
                         }
                         data.ItemDictionary[key].Remove(category);
-                        data.ItemDictionary[key].Add(trimCategory, trimmedList);
+                        if (data.ItemDictionary[key].ContainsKey(trimCategory))
+                        {
+                            data.ItemDictionary[key][trimCategory].AddRange(trimmedList);
+                        }
+                        else
+                        {
+                            data.ItemDictionary[key].Add(trimCategory, trimmedList);
+                        }
                     }
                 }
             }

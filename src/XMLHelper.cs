@@ -35,7 +35,7 @@ namespace DataShared
         }
         public static string FindXML(String stSearch, String stPattern)
         {
-            return FindXMLs(stSearch, stPattern)[0].Trim();
+            return FindXMLs(stSearch, stPattern).FirstOrDefault()?.Trim();
         }
         public static List<string> FindXMLs(String stSearch, String stPattern)
         {
@@ -46,7 +46,7 @@ namespace DataShared
             leftString += ">";
             var leftList = FindPatternList(stSearch, rightString);
             var rightList = FindPatternList(stSearch, leftString);
-            for (int i = 0; i < leftList.Count; i++)
+            for (int i = 0; i < leftList.Count && i < rightList.Count; i++)
             {
                 int maxLength = rightList[i] - leftList[i];
                 var result = stSearch.Substring(leftList[i] + rightString.Length, maxLength - rightString.Length);

@@ -180,6 +180,7 @@ namespace DataShared.Tests
             Assert.Equal(0, XMLHelper.FindPattern(text, "<none>"));
             Assert.Equal(new List<string> { " First ", "Second" }, XMLHelper.FindXMLs(text, "Name"));
             Assert.Equal("First", XMLHelper.FindXML(text, "Name"));
+            Assert.Null(XMLHelper.FindXML(text, "Missing"));
 
             var file = Path.Combine(folder, "settings.xml");
             File.WriteAllText(file, "<settings><server><host>localhost</host></server></settings>");
