@@ -29,10 +29,6 @@ namespace DataShared
                 tempFolder = Path.GetTempPath();
             }
             var tempFile = Path.Combine(tempFolder, @"scheme" + Guid.NewGuid() + ".json");
-            if (File.Exists(tempFile))
-            {
-                File.Delete(tempFile);
-            }
             File.WriteAllText(tempFile, stText);
 
             T data;
