@@ -40,16 +40,16 @@ namespace DataShared
         public static List<string> FindXMLs(String stSearch, String stPattern)
         {
             var myList = new List<string>();
-            var rightString = stPattern.Insert(0, "<");
-            rightString += ">";
-            var leftString = stPattern.Insert(0, "</");
-            leftString += ">";
-            var leftList = FindPatternList(stSearch, rightString);
-            var rightList = FindPatternList(stSearch, leftString);
+            var openingTag = stPattern.Insert(0, "<");
+            openingTag += ">";
+            var closingTag = stPattern.Insert(0, "</");
+            closingTag += ">";
+            var leftList = FindPatternList(stSearch, openingTag);
+            var rightList = FindPatternList(stSearch, closingTag);
             for (int i = 0; i < leftList.Count && i < rightList.Count; i++)
             {
                 int maxLength = rightList[i] - leftList[i];
-                var result = stSearch.Substring(leftList[i] + rightString.Length, maxLength - rightString.Length);
+                var result = stSearch.Substring(leftList[i] + openingTag.Length, maxLength - openingTag.Length);
                 myList.Add(result);
             }
             return myList; 
