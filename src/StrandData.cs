@@ -50,8 +50,7 @@ namespace DataShared
             {
                 StrandPrefix = mark.First(),
             };
-            var stHorPos = mark;
-            stHorPos = stHorPos.Remove(0, 1);
+            var stHorPos = mark.Remove(0, 1);
             data.StrandHorPos = Convert.ToInt32(stHorPos);
             return data; 
         }

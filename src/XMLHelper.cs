@@ -62,19 +62,17 @@ namespace DataShared
         }
         public static string FindTagValue(XmlDocument doc, string tagName)
         {
-            string value = null;
-            foreach (var node in doc.DocumentElement.ChildNodes)
+            foreach (XmlNode node in doc.DocumentElement.ChildNodes)
             {
-                foreach (XmlNode childNode in (XmlNode)node)
+                foreach (XmlNode childNode in node)
                 {
                     if (childNode.Name == tagName)
                     {
-                        value = childNode.InnerText;
-                        return value; 
+                        return childNode.InnerText;
                     }
                 }
             }
-            return value; 
+            return null; 
         }
         public static string Serialize<T>(T value)
         {
