@@ -9,10 +9,10 @@ namespace DataShared
         {
             using (var memoryStream = new MemoryStream())
             {
-                var formatter = new XmlSerializer(obj.GetType());
-                formatter.Serialize(memoryStream, obj);
+                var serializer = new XmlSerializer(obj.GetType());
+                serializer.Serialize(memoryStream, obj);
                 memoryStream.Seek(0, SeekOrigin.Begin);
-                return (T)formatter.Deserialize(memoryStream);
+                return (T)serializer.Deserialize(memoryStream);
             }
         }
     }
